@@ -26,7 +26,7 @@ namespace TALDAVIO.EconomicAPI.API
 		public ApiCalls(string agreementGrantToken, string appSecretToken)
 		{
 			ApiClient = new HttpClient();
-			ApiClient.BaseAddress = new Uri("https://restapi.e-conomic.com/");
+			ApiClient.BaseAddress = new Uri(Environment.GetEnvironmentVariable("ECONOMIC_API_URL") ?? "https://restapi.e-conomic.com/");
 			ApiClient.DefaultRequestHeaders.Accept.Clear();
 			ApiClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
 			ApiClient.DefaultRequestHeaders.Add("X-AgreementGrantToken", agreementGrantToken);

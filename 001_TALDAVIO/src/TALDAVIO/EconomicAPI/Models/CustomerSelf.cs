@@ -24,17 +24,11 @@ namespace TALDAVIO.EconomicAPI.Models
         [JsonProperty("address")]
         public string Address { get; set; }
 
-        /// <summary>
-        /// Declared as long, so a fractional balance in the response would not fit this property.
-        /// </summary>
         [JsonProperty("balance")]
-        public long Balance { get; set; }
+        public double Balance { get; set; }
 
-        /// <summary>
-        /// Declared as long, like Balance, so only whole amounts fit here.
-        /// </summary>
         [JsonProperty("dueAmount")]
-        public long DueAmount { get; set; }
+        public double DueAmount { get; set; }
 
         [JsonProperty("corporateIdentificationNumber")]
         public string CorporateIdentificationNumber { get; set; }
@@ -55,7 +49,7 @@ namespace TALDAVIO.EconomicAPI.Models
         /// No JsonProperty, so this is bound only if the response uses this exact property name,
         /// ignoring case.
         /// </summary>
-        public long TelephoneAndFaxNumber { get; set; }
+        public string TelephoneAndFaxNumber { get; set; }
 
         [JsonProperty("vatZone")]
         public VatZone VatZone { get; set; }

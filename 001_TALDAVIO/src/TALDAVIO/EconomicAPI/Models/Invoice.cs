@@ -20,11 +20,8 @@ namespace TALDAVIO.EconomicAPI.Models
         [JsonProperty("exchangeRate")]
         public double ExchangeRate { get; set; }
 
-        /// <summary>
-        /// Declared as long, unlike the other amounts, so a fractional net amount would not fit.
-        /// </summary>
         [JsonProperty("netAmount")]
-        public long NetAmount { get; set; }
+        public double NetAmount { get; set; }
 
         [JsonProperty("netAmountInBaseCurrency")]
         public double NetAmountInBaseCurrency { get; set; }
@@ -38,11 +35,8 @@ namespace TALDAVIO.EconomicAPI.Models
         [JsonProperty("vatAmount")]
         public double VatAmount { get; set; }
 
-        /// <summary>
-        /// Declared as long, so a fractional rounding amount would not fit either.
-        /// </summary>
         [JsonProperty("roundingAmount")]
-        public long RoundingAmount { get; set; }
+        public double RoundingAmount { get; set; }
 
         /// <summary>
         /// Outstanding amount still owed, in the invoice currency.
