@@ -45,7 +45,8 @@ public class InvoiceJobsTests
         Assert.All(invoices, i => Assert.Equal(i.Customer.CustomerNumber, i.CustomerSelf.CustomerNumber));
         Assert.All(invoices, i => Assert.Equal(i.CustomerSelf.Contacts, i.Contacts.Self));
         var first = invoices.Single(i => i.BookedInvoiceNumber == 1001);
-        Assert.Equal((1000.5, "+45 33 12 34 56", 2), (first.NetAmount, first.CustomerSelf.TelephoneAndFaxNumber, first.Contacts.Collection.Length));
+        Assert.Equal((1000.5, 0.37, "+45 33 12 34 56", 2), (first.NetAmount, first.RoundingAmount, first.CustomerSelf.TelephoneAndFaxNumber, first.Contacts.Collection.Length));
+        Assert.Equal((2501.12, 2501.12), (first.CustomerSelf.Balance, first.CustomerSelf.DueAmount));
     }
 
     [Fact]
@@ -60,9 +61,11 @@ public class InvoiceJobsTests
     public async Task ApiCallsReadsCustomersAndTheirContactsByLink()
     {
         var api = new ApiCalls("demo", "demo");
+        var refused = new ApiCalls("demo", "wrong");
         var customer = await api.GetCustomer(new Uri(Url + "customers/2"));
         Assert.Equal("Havnens Kaffe I/S", customer.Name);
         Assert.Equal("Sofie Lund", (await api.GetContactsOnCustomer(customer.Contacts)).Collection.Single().Name);
         Assert.Equal("Not Found", (await Assert.ThrowsAsync<Exception>(() => api.GetCustomer(new Uri(Url + "customers/9")))).Message);
+        Assert.Equal("Unauthorized", (await Assert.ThrowsAsync<Exception>(() => refused.GetCustomer(new Uri(Url + "customers/2")))).Message);
     }
 }

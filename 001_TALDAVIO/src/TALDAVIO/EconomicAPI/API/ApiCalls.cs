@@ -10,15 +10,11 @@ using TALDAVIO.EconomicAPI.Models;
 namespace TALDAVIO.EconomicAPI.API
 {
 	/// <summary>
-	/// Wraps the REST calls; every instance shares one static client.
+	/// Wraps the REST calls; each instance has its own client, sending its own tokens.
 	/// </summary>
 	public class ApiCalls
 	{
-		/// <summary>
-		/// Static, so creating another instance replaces the headers and base address for all
-		/// users.
-		/// </summary>
-		public static HttpClient ApiClient;
+		public HttpClient ApiClient;
 		
 		/// <summary>
 		/// Both tokens are sent on every request as default headers.
