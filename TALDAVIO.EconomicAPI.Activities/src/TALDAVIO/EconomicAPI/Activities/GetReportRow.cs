@@ -67,13 +67,11 @@ namespace TALDAVIO.EconomicAPI.Activities
         {
 
             #region  Get Invoices
-            var appSecretToken = AppSecretToken.Get(context);
-            ApiCalls apiCalls = new ApiCalls(AgreementGrantToken.Get(context), appSecretToken);
+            ApiCalls apiCalls = new ApiCalls(AgreementGrantToken.Get(context), AppSecretToken.Get(context));
             // The argument is passed as 0; the returned invoices go to the output unchanged, and
             // an exception here is left to the ContinueOnError handling of the base class.
-            var result = await apiCalls.GetUnpaidInvoices(0);
+            var invoices = await apiCalls.GetUnpaidInvoices(0);
             #endregion
-            var invoices = result;
             // Outputs
             return (ctx) => {
                 Invoices.Set(ctx, invoices);

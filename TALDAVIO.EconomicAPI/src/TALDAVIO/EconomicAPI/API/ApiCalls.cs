@@ -97,8 +97,7 @@ namespace TALDAVIO.EconomicAPI.API
 			{
 				if (response.IsSuccessStatusCode)
 				{
-					var fetchedContacts = await response.Content.ReadAsAsync<Contacts>();
-					return fetchedContacts;
+					return await response.Content.ReadAsAsync<Contacts>();
 				}
 				else
 				{
