@@ -3,8 +3,6 @@ using System.Activities;
 using System.ComponentModel;
 using System.Threading;
 using System.Threading.Tasks;
-using TALDAVIO;
-using TALDAVIO.EconomicAPI;
 using TALDAVIO.EconomicAPI.API;
 using TALDAVIO.EconomicAPI.Models;
 using UiPath.Shared.Activities;

@@ -1,5 +1,3 @@
-using UiPath.Shared.Localization;
-
 namespace UiPath.Shared.Localization
 {
     /// <summary>

@@ -1,5 +1,4 @@
 using System.Activities;
-using UiPath.Shared.Activities.Contracts;
 
 namespace UiPath.Shared.Activities.Contracts
 {
